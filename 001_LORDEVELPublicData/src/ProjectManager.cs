@@ -82,9 +82,7 @@ namespace LORDEVEL.PublicData
 
         public bool IsOpenProject()
         {
-            // Only the shared instance's file name is checked, even when called on another
-            // instance.
-            if (current == null || string.IsNullOrEmpty(Instance.ProjectFileName))
+            if (current == null || string.IsNullOrEmpty(ProjectFileName))
             {
                 return false;
             }
@@ -93,9 +91,6 @@ namespace LORDEVEL.PublicData
 
         public void LoadProject(string projectFileName)
         {
-            // The name is kept even when the file does not exist, so IsOpenProject then reports
-            // true with default data.
-            ProjectFileName = projectFileName;
             if (System.IO.File.Exists(projectFileName))
             {
                 using (System.IO.StreamReader streamReader = new System.IO.StreamReader(projectFileName))
@@ -106,6 +101,8 @@ namespace LORDEVEL.PublicData
                     object data = xml.Deserialize(streamReader);
                     if (data != null)
                     {
+                        // The name is kept only once the file was found and read.
+                        ProjectFileName = projectFileName;
                         current = data as ProjectData;
 
                         // XmlPath and ItlFileFullPath are recomputed from where the file was
@@ -169,9 +166,9 @@ namespace LORDEVEL.PublicData
         {
             current.XmlPath = System.IO.Path.GetDirectoryName(ProjectFileName);
             current.XmlFileName = System.IO.Path.GetFileNameWithoutExtension(ProjectFileName);
-            // This empties the folder that holds the project file, so every other file and
-            // subfolder there is deleted before the layout is rebuilt.
-            if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(ProjectFileName)))//如果工程文件已经存在,删除该工程下的所有文件
+            // When the project file already exists, the folder that holds it is emptied before the
+            // layout is rebuilt.
+            if (System.IO.File.Exists(ProjectFileName))//如果工程文件已经存在,删除该工程下的所有文件
             {
                 DelectDir(System.IO.Path.GetDirectoryName(ProjectFileName));
             }
