@@ -66,12 +66,12 @@ namespace Bentley.MstnPlatformNET
         /// Loads an add-in assembly as "mdl load" does: creates the class that carries AddInAttribute
         /// through its IntPtr constructor, then calls Run.
         /// </summary>
-        public static AddIn Load(string assemblyPath, params string[] commandLine)
+        public static AddIn Load(string assemblyPath)
         {
             Type type = Assembly.LoadFrom(assemblyPath).GetTypes().First(t => t.IsDefined(typeof(AddInAttribute), false));
             AddIn addIn = (AddIn)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { IntPtr.Zero }, null);
             Loaded.Add(addIn);
-            addIn.Run(commandLine);
+            addIn.Run(new string[0]);
             return addIn;
         }
 

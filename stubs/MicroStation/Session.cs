@@ -42,7 +42,7 @@ namespace Bentley.MstnPlatformNET
         public void NewDesignFile(string fileName)
         {
             m_activeFile = new DgnFile(fileName);
-            foreach (AddIn addIn in AddIn.Loaded.ToList())
+            foreach (AddIn addIn in AddIn.Loaded)
             {
                 addIn.RaiseModelChanged(new AddIn.ModelChangedEventArgs(m_activeFile.DefaultModel, AddIn.ModelChangedEventArgs.ChangeType.Active));
             }
@@ -54,7 +54,7 @@ namespace Bentley.MstnPlatformNET
         /// </summary>
         public void Keyin(string keyin)
         {
-            foreach (AddIn addIn in AddIn.Loaded.ToList())
+            foreach (AddIn addIn in AddIn.Loaded)
             {
                 Assembly assembly = addIn.GetType().Assembly;
                 string table = assembly.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith("commands.xml", StringComparison.OrdinalIgnoreCase));
