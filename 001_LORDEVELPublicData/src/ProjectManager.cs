@@ -170,7 +170,7 @@ namespace LORDEVEL.PublicData
             // layout is rebuilt.
             if (System.IO.File.Exists(ProjectFileName))//如果工程文件已经存在,删除该工程下的所有文件
             {
-                DelectDir(System.IO.Path.GetDirectoryName(ProjectFileName));
+                DeleteDir(System.IO.Path.GetDirectoryName(ProjectFileName));
             }
             string MicroStationPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(ProjectFileName), "MicroStation");
             if (!System.IO.Directory.Exists(MicroStationPath))
@@ -198,7 +198,7 @@ namespace LORDEVEL.PublicData
         /// 删除文件夹和文件
         /// </summary>
         /// <param name="srcPath">待删除的目录路径</param>
-        private void DelectDir(string srcPath)
+        private void DeleteDir(string srcPath)
         {
             try
             {
