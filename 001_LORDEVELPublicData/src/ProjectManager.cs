@@ -177,10 +177,10 @@ namespace LORDEVEL.PublicData
             {
                 System.IO.Directory.CreateDirectory(MicroStationPath);
             }
-            string AICADPath = System.IO.Path.Combine(current.XmlPath, "EICAD");
-            if (!System.IO.Directory.Exists(AICADPath))
+            string EICADPath = System.IO.Path.Combine(current.XmlPath, "EICAD");
+            if (!System.IO.Directory.Exists(EICADPath))
             {
-                System.IO.Directory.CreateDirectory(AICADPath);
+                System.IO.Directory.CreateDirectory(EICADPath);
             }
             string Import = System.IO.Path.Combine(current.XmlPath, "EICAD", "Import");
             if (!System.IO.Directory.Exists(Import))
